@@ -1,0 +1,33 @@
+/*
+ * Holds the jump performer and stores the facing direction in the sign of the x scale.
+ */
+using Assets.Scripts.Utils;
+using Buildings.Roofs;
+using UnityEngine;
+
+namespace Assets.Scripts.Games.JumpingPony
+{
+    public class JumpingPonyPlayer : MonoBehaviour
+    {
+        public JumpPerformer JumpPerformer;
+
+        public bool FacingRight
+        {
+            get
+            {
+                return transform.localScale.x > 0;
+            }
+            set
+            {
+                // Flips the x scale only when the facing changes; a scale x of 0 reads as facing
+                // left.
+                if ((value && !FacingRight) || (!value && FacingRight))
+                {
+                    var sc = transform.localScale;
+                    sc.x = -sc.x;
+                    transform.localScale = sc;
+                }
+            }
+        }
+    }
+}

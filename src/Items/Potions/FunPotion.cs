@@ -1,0 +1,20 @@
+/*
+ * When the base Potion applies its effect, passes the pony's Fun value and 10 to SetProperty.
+ */
+using Assets.Plugins.RichUnity.Audio;
+using Assets.Plugins.RichUnity.Timers;
+using Ponies;
+using Ponies.Appearance;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace Assets.Scripts.Items.Potions
+{
+    public class FunPotion : Potion
+    {
+        public override void PotionEffect()
+        {
+            pony.SetProperty(pony.ponyData.Fun, 10);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+/*
+ * On a first launch not yet recorded in saved data, adds StartRubyValue rubies and records the
+ * launch, so later starts add nothing.
+ */
+using UnityEngine;
+using Assets.Plugins.RichUnity.Save;
+using Assets.Scripts.Save.Data;
+using Assets.Scripts.Coins;
+
+namespace Managers
+{
+    public class FirstLaunchManager : MonoBehaviour
+    {
+        public int StartRubyValue;
+
+        public void Start()
+        {
+            var sd = DataSaveManager.Instance.GetData<StableData>();
+            if (!sd.FirstLaunchOccured)
+            {
+                MasterOfCoin.Instance.RubyValue.AddValue(StartRubyValue);
+                sd.FirstLaunchOccured = true;
+            }
+        }
+    }
+}
