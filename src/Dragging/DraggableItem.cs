@@ -9,7 +9,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Assertions;
 using Ponies;
 using Assets.Scripts.UI;
 using Assets.Scripts.Managers;

@@ -4,14 +4,12 @@
  */
 using UnityEngine;
 using System;
-using Assets.Scripts.Riddles;
 using Assets.Scripts.Save.Data;
 using UnityEngine.SceneManagement;
 using Assets.Scripts.Movables;
 using Assets.Scripts.UI;
 using Assets.Plugins.RichUnity.Save;
 using Assets.Scripts.Coins;
-using Assets.Plugins.RichUnity.UniqueIDs;
 
 namespace Assets.Scripts.Items
 {

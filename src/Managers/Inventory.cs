@@ -11,7 +11,7 @@ using Assets.Scripts.Save.Data;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.ItemsWindows;
 using System.Collections.Generic;
-using Assets.Scripts.Save.Data.FurnitureData;
+using static Assets.Scripts.Save.Data.FurnitureData;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,9 +3,7 @@
  * filtering the catalogue by Type; it adds nothing else.
  */
 using System;
-using Assets.Plugins.RichUnity.UniqueIDs;
 using Assets.Scripts.Coins;
-using Assets.Scripts.Quests;
 using Assets.Scripts.Save.Data;
 using UnityEngine;
 using UnityEngine.SceneManagement;
