@@ -58,7 +58,6 @@ namespace UnityEngine
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { WindowsPlayer, LinuxPlayer, Android }
 
     public static class Application
     {
@@ -69,9 +68,6 @@ namespace UnityEngine
             set => path = value;
         }
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-        public static bool isPlaying = true;
-        public static void Quit() { }
     }
 
     public static class Resources
@@ -113,12 +109,11 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity, drag, angularDrag, gravityScale = 1f, mass = 1f;
+        public float angularVelocity, drag, gravityScale = 1f;
         public RigidbodyType2D bodyType;
         public RigidbodyInterpolation2D interpolation;
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        public void AddForce(Vector2 f) => velocity += f / mass;
     }
 
     public class Joint2D : Behaviour { }
@@ -136,7 +131,6 @@ namespace UnityEngine
         public Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
     public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one, offset; }
-    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
 
     public class Sprite : Object
     {
@@ -190,12 +184,8 @@ namespace UnityEngine
         public readonly Dictionary<string, object> Parameters = new Dictionary<string, object>();
         public readonly List<string> Triggers = new List<string>();
         public void SetTrigger(string n) => Triggers.Add(n);
-        public void ResetTrigger(string n) => Triggers.Remove(n);
         public void SetBool(string n, bool v) => Parameters[n] = v;
         public void SetFloat(string n, float v) => Parameters[n] = v;
-        public void SetInteger(string n, int v) => Parameters[n] = v;
-        public bool GetBool(string n) => Parameters.TryGetValue(n, out var v) && (bool)v;
-        public void Play(string state) => Triggers.Add(state);
     }
 
     public class AudioClip : Object

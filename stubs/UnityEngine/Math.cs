@@ -121,12 +121,9 @@ namespace UnityEngine
         public static float Abs(float v) => Math.Abs(v);
         public static float Min(float a, float b) => Math.Min(a, b);
         public static float Max(float a, float b) => Math.Max(a, b);
-        public static float Sin(float v) => (float)Math.Sin(v);
-        public static float Cos(float v) => (float)Math.Cos(v);
         public static float Sqrt(float v) => (float)Math.Sqrt(v);
         public static float Log(float v) => (float)Math.Log(v);
         public static float Pow(float a, float b) => (float)Math.Pow(a, b);
-        public static bool Approximately(float a, float b) => Math.Abs(a - b) < 1e-6f;
     }
 
     public static class Random

@@ -10,7 +10,12 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        public string name { get; set; }
+        string n;
+        public string name
+        {
+            get => this is Component c && c.gameObject != null ? c.gameObject.name : n;
+            set { if (this is Component c && c.gameObject != null) c.gameObject.name = value; else n = value; }
+        }
 
         static bool Dead(Object o) => ReferenceEquals(o, null) || o.destroyed;
         public static implicit operator bool(Object o) => !Dead(o);
@@ -25,19 +30,8 @@ namespace UnityEngine
         public static void DestroyImmediate(Object o) => Host.Kill(o);
         public static void DontDestroyOnLoad(Object o) => ((o as Component)?.gameObject ?? (GameObject)o).transform.root.gameObject.keep = true;
 
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object =>
-            Host.all.Where(g => g.activeInHierarchy).SelectMany(g => typeof(T) == typeof(GameObject) ? new Object[] { g } : g.comps.ToArray()).OfType<T>().ToArray();
 
         public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Instantiate(original, position, rotation, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            var c = Instantiate(original, parent);
-            var t = (c as Component)?.transform ?? (c as GameObject).transform;
-            t.position = position; t.rotation = rotation;
-            return c;
-        }
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             var src = (original as Component)?.gameObject ?? (GameObject)(Object)original;
@@ -69,7 +63,7 @@ namespace UnityEngine
             Host.all.Add(this);
         }
 
-        internal void Attach(Component c) { c.gameObject = this; c.name = name; comps.Add(c); }
+        internal void Attach(Component c) { c.gameObject = this; comps.Add(c); }
 
         public bool activeSelf => active;
         public bool activeInHierarchy => !destroyed && !asset && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -88,7 +82,7 @@ namespace UnityEngine
             foreach (var c in comps.ToArray().OfType<Behaviour>())
             {
                 if (on && !c.awoken) { c.awoken = true; Host.Call(c, "Awake"); }
-                if (c.enabled && !c.destroyed) Host.Call(c, on ? "OnEnable" : "OnDisable");
+                if (c.enabled && c.awoken && !c.destroyed) Host.Call(c, on ? "OnEnable" : "OnDisable");
             }
             foreach (var t in transform.kids.ToArray()) if (t.gameObject.active) t.gameObject.Activate(on);
         }
@@ -97,7 +91,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+                foreach (var t in new[] { r.m_Type0, r.m_Type1 })
                     if (t != null && GetComponent(t) == null) AddComponent(t);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
@@ -137,9 +131,6 @@ namespace UnityEngine
         {
             foreach (var c in comps.ToArray().OfType<MonoBehaviour>()) Host.Call(c, method, arg);
         }
-
-        public static GameObject Find(string name) => Host.all.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-        public static GameObject FindWithTag(string tag) => Host.all.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
     }
 
     public class Component : Object
@@ -175,7 +166,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour { }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform p;
         internal List<Transform> kids = new List<Transform>();
@@ -194,7 +185,6 @@ namespace UnityEngine
             set => localRotation = p == null ? value : Quaternion.Euler(value.eulerAngles - p.eulerAngles);
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Transform parent { get => p; set => SetParent(value, true); }
         public Transform root => p == null ? this : p.root;
@@ -220,23 +210,16 @@ namespace UnityEngine
         }
         public void Translate(Vector3 v) => position += v;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public IEnumerator GetEnumerator() => kids.ToList().GetEnumerator();
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0, m_Type1;
         public RequireComponent(Type t) { m_Type0 = t; }
         public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
-        public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
     }
-    public class DisallowMultipleComponent : Attribute { }
 
     // The host's part of the engine: the frame loop, prefab assets and a reset for tests.
     public static class Host
@@ -281,13 +264,13 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            foreach (var g in all) { g.destroyed = true; g.comps.ForEach(c => c.destroyed = true); }
             all.Clear(); pending.Clear();
             Time.Reset(); Input.EndFrame(); Input.SetMouse(Vector3.zero, false); Input.EndFrame();
             Screen.width = 1000; Screen.height = 800;
             Resources.prefabs.Clear();
             SceneManagement.SceneManager.Reset();
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            EventSystems.EventSystem.current = null;
         }
 
         internal static void Kill(Object o)

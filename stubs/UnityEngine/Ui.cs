@@ -84,8 +84,14 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : Behaviour
     {
-        public static EventSystem current;
-        protected void OnEnable() => current = this;
+        static EventSystem cur;
+        // The scene's event system; one is made when the scene has none.
+        public static EventSystem current
+        {
+            get => cur ? cur : (cur = new GameObject("EventSystem").AddComponent<EventSystem>());
+            set => cur = value;
+        }
+        protected void OnEnable() => cur = this;
 
         // Hits the active, interactable Buttons whose ScreenRect holds the point.
         public void RaycastAll(PointerEventData data, List<RaycastResult> results)
