@@ -250,6 +250,12 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
+        // Sends an engine message (OnApplicationQuit, OnApplicationPause with its bool...) to every live behaviour.
+        public static void Broadcast(string message, object arg = null)
+        {
+            foreach (var c in All<MonoBehaviour>()) Call(c, message, arg);
+        }
+
         internal static List<T> All<T>() => all.Where(g => g.activeInHierarchy).SelectMany(g => g.comps).OfType<T>().ToList();
 
         public static void Flush()
