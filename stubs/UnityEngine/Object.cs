@@ -31,6 +31,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object o) => ((o as Component)?.gameObject ?? (GameObject)o).transform.root.gameObject.keep = true;
 
 
+        public static T[] FindObjectsOfType<T>() where T : Object => Host.All<T>().ToArray();
         public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
@@ -166,7 +167,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour { }
 
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
         internal Transform p;
         internal List<Transform> kids = new List<Transform>();
@@ -210,6 +211,7 @@ namespace UnityEngine
         }
         public void Translate(Vector3 v) => position += v;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public IEnumerator GetEnumerator() => kids.ToList().GetEnumerator();
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

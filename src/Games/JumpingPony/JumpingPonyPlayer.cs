@@ -2,7 +2,6 @@
  * Holds the jump performer and stores the facing direction in the sign of the x scale.
  */
 using Assets.Scripts.Utils;
-using Buildings.Roofs;
 using UnityEngine;
 
 namespace Assets.Scripts.Games.JumpingPony
