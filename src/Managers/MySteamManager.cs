@@ -2,6 +2,7 @@
  * Persistent singleton with an Initialized flag and a helper that turns a number into a 1-based
  * block of 32 and a remainder for achievement names.
  */
+using Steamworks;
 using UnityEngine;
 
 namespace Assets.Scripts.Managers
@@ -30,6 +31,7 @@ namespace Assets.Scripts.Managers
         {
             if (DesktopManager.Instance.DesktopModeOn)
             {
+                Initialized = SteamAPI.Init();
             }
         }
 
@@ -37,6 +39,8 @@ namespace Assets.Scripts.Managers
         {
             if (Initialized)
             {
+                SteamUserStats.SetAchievement(AchievementString);
+                SteamUserStats.StoreStats();
             }
         }
 
@@ -73,6 +77,7 @@ namespace Assets.Scripts.Managers
             {
                 return;
             }
+            SteamAPI.Shutdown();
 
            
         }
