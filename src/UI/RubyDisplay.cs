@@ -1,0 +1,25 @@
+/*
+ * Shows the player's rubies.
+ */
+using Assets.Scripts.Coins;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Scripts.UI
+{
+    public class RubyDisplay : MonoBehaviour
+    {
+        public static RubyDisplay Instance { get; private set; }
+        public Text Text;
+
+        public void Awake()
+        {
+            Instance = this;
+        }
+
+        public void Update()
+        {
+            Text.text = MasterOfCoin.Instance.RubyValue.CurrentValue.ToString();
+        }
+    }
+}
