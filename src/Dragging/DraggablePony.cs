@@ -6,6 +6,7 @@
  */
 using Ponies;
 using Assets.Scripts.Managers;
+using State = Ponies.PonyData.PonyState;
 using UnityEngine;
 
 namespace Assets.Scripts.Dragging

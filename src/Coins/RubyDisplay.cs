@@ -1,11 +1,10 @@
 /*
  * Shows the player's rubies.
  */
-using Assets.Scripts.Coins;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Assets.Scripts.UI
+namespace Assets.Scripts.Coins
 {
     public class RubyDisplay : MonoBehaviour
     {
