@@ -2,7 +2,6 @@
 using Assets.Plugins.RichUnity.Audio;
 using Assets.Plugins.RichUnity.Properties;
 using Assets.Scripts.Dragging;
-using Assets.Scripts.Effects;
 using Ponies.Appearance;
 using UnityEngine;
 
@@ -15,7 +14,6 @@ namespace Ponies
         public PonyData ponyData;
         public PonyBody body;
         public BubbleContainer BubbleContainer;
-        public Stink Stink;
         public Animator Animator;
         public SoundSource EatSound;
         /// <summary>
@@ -52,8 +50,6 @@ namespace Ponies
         private void Start()
         {
             CanFly = canFly;
-            ponyData.Hygiene.OnValueChangedEvent.AddListener(hygiene => UpdateStink());
-            UpdateStink();
         }
 
         private void Update()
@@ -107,12 +103,6 @@ namespace Ponies
                 suckedItem = null;
                 DragEnabled = true;
             }
-        }
-
-        private void UpdateStink()
-        {
-            if (Stink)
-                Stink.Lerp = 1f - (float)ponyData.Hygiene.CurrentValue / MaxValue;
         }
     }
 }
