@@ -41,13 +41,15 @@ public static class Game
     static readonly List<GameObject> building = new List<GameObject>();
 
     // Starts the game as the engine would: prefabs, scenes, the persistent managers, then the home scene.
-    public static void Boot(string dataPath, int daytimePort, bool desktop = false)
+    public static void Boot(string dataPath, bool desktop = false)
     {
+        if (Daytime == null) { Daytime = new Daytime.DaytimeServer(); Daytime.Start(); }
+        DataPath = dataPath; Desktop = desktop;
         Host.Reset();
         UnityEngine.Random.InitState(7);
         Application.persistentDataPath = dataPath;
         NetworkDateTime.Host = "127.0.0.1";
-        NetworkDateTime.Port = daytimePort;
+        NetworkDateTime.Port = Daytime.Port;
         RegisterPrefabs();
         SceneManager.Register(Home, BuildHome);
         SceneManager.Register(Jumping, BuildJumpingPony);
@@ -66,8 +68,15 @@ public static class Game
         Host.Step(0.02f);
     }
 
+    public static Daytime.DaytimeServer Daytime { get; private set; }
+    public static string DataPath { get; private set; }
+    static bool Desktop;
+
     // Quitting: the engine sends OnApplicationQuit, on which the loaders save.
     public static void Quit() => Host.Broadcast("OnApplicationQuit");
+
+    // Quits and starts the game again on the same saved data.
+    public static void Restart() { Quit(); Boot(DataPath, Desktop); }
 
     public static void Run(float seconds, float dt = 0.1f)
     {
