@@ -156,7 +156,7 @@ public static class Game
         Add<SwipeCamera>(g, s => s.enabled = false);
         Add<EventSystem>(g);
         var filtered = Make("FilteredCamera", g.transform);
-        Add<Camera>(filtered); Add<UnityStandardAssets.ImageEffects.ColorCorrectionCurves>(filtered);
+        Add<Camera>(filtered); Add<UnityStandardAssets.ImageEffects.ColorCorrectionCurves>(filtered, c => c.enabled = false);
         return Add<Camera>(g);
     }
 
@@ -185,7 +185,7 @@ public static class Game
         var managers = Make("HomeManagers");
         Add<GameStateManager>(managers); Add<GrabPointer>(managers); Add<PoniesManager>(managers); Add<GamePauser>(managers);
         Add<FirstLaunchManager>(managers, f => f.StartRubyValue = 50);
-        Add<DayNightManager>(managers, d => { d.Sky = Make("Sky", managers.transform); d.HouseWindows = Make("HouseWindows", managers.transform); });
+        Add<DayNightManager>(managers, d => { d.Sky = Make("Sky", managers.transform); d.HouseWindows = Make("HouseWindows", managers.transform); d.HouseWindows.SetActive(false); });
         var rooms = Add<Assets.Scripts.Rooms.Rooms>(managers, r => { r.LeftRoomsNumber = 1; r.RightRoomsNumber = 2; r.BackWallWidth = 20; });
         Add<CameraZoomer>(managers, z =>
         {
@@ -197,8 +197,9 @@ public static class Game
         BuildPony(new Vector3(0, -2, 0));
         var furniture = Make("Furniture");
         Add<FurnitureManager>(furniture, f => f.SceneNames.Add(Home));
+        var x = 2;
         foreach (var piece in Resources.LoadAll<FurniturePiece>("Prefabs/Items/Furniture"))
-            UnityEngine.Object.Instantiate(piece, furniture.transform).transform.localPosition = new Vector3(piece.name.Length, 0, 0);
+            UnityEngine.Object.Instantiate(piece, furniture.transform).transform.localPosition = new Vector3(x += 2, 0, 0);
         Add<PlayItemsManager>(Make("PlayItems"), p => p.SceneNames.Add(Home));
         var shower = Make("Shower");
         shower.transform.position = new Vector3(8, 0, 0);

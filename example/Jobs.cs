@@ -128,7 +128,7 @@ public static class Jobs
         ball.gameObject.SendMessage("OnTriggerEnter2D", bin.GetComponent<Collider2D>());
         Say($"over the bin: outline shown {bin.transform.Find("ItemOutline").gameObject.activeSelf}");
         Release();
-        Say($"released: ball gone {ball == null}, bin sound played {bin.GetComponentInChildren<AudioSource>().Played}");
+        Say($"released: ball gone {ball == null}, bin sound played {bin.GetComponentInChildren<AudioSource>().Played.Count > 0}");
     }
 
     // Lets the pony suck the item: each second a sip, each sip's animation ending with its event.
@@ -344,9 +344,10 @@ public static class Jobs
     {
         var box = LootBoxManager.Instance;
         Say($"network time read: {box.Initialized}, can be opened {box.LootBoxCanBeOpened}, countdown {box.LootBoxRemainingTimeHHMMSS}");
+        var wait = TimeSpan.Zero;
         if (!box.LootBoxCanBeOpened)
         {
-            var wait = TimeSpan.FromSeconds(box.LootBoxRemainingTime + 1);
+            wait = TimeSpan.FromSeconds(box.LootBoxRemainingTime + 1);
             Game.Daytime.Clock = () => DateTime.UtcNow + wait;
             box.gameObject.SendMessage("OnApplicationPause", false);
             Say($"clock moved on {wait:hh\\:mm\\:ss}: can be opened {box.LootBoxCanBeOpened}");
@@ -359,6 +360,7 @@ public static class Jobs
         Say($"countdown {box.LootBoxRemainingTimeHHMMSS}, notification #{note.Id} '{note.Title}: {note.Message}' in {note.Delay:hh\\:mm\\:ss}");
         Game.Run(5);
         Say($"5 s later: countdown {box.LootBoxRemainingTimeHHMMSS}");
+        Game.Daytime.Clock = () => DateTime.UtcNow + wait + TimeSpan.FromSeconds(5);
         Game.Restart();
         Say($"after a restart: countdown {LootBoxManager.Instance.LootBoxRemainingTimeHHMMSS}");
         Application.internetReachability = NetworkReachability.NotReachable;

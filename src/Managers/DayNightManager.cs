@@ -46,7 +46,8 @@ namespace Assets.Scripts.Managers
         public void Start()
         {
             gameData = DataSaveManager.Instance.GetData<PPNGameData>();
-
+            // Starts from the other phase, so CheckTime applies the saved one, night included.
+            IsDay = DayTime >= FullTime * DayPercent;
             CheckTime();
         }
 

@@ -117,7 +117,7 @@ namespace UnityEngine
         }
         void Collect<T>(List<T> l, bool inactive)
         {
-            if (!inactive && !activeInHierarchy) return;
+            if (!inactive && !(activeInHierarchy || asset && active)) return;
             l.AddRange(comps.OfType<T>());
             foreach (var t in transform.kids) t.gameObject.Collect(l, inactive);
         }
