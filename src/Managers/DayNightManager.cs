@@ -21,7 +21,7 @@ namespace Assets.Scripts.Managers
         private PPNGameData gameData;
         public float DayTime { get { return gameData.DayTime; } set { gameData.DayTime = value; } }
         /// <summary>
-        /// Starts false, so the first CheckTime during the day applies the day visuals.
+        /// Start sets it to the opposite of the saved day time's phase, so its first CheckTime applies the saved phase's visuals.
         /// </summary>
         private bool IsDay;
 

@@ -44,7 +44,6 @@ namespace Assets.Plugins.RichUnity.Save
         };
 
         public abstract object LoadedData { get; }
-        public abstract void Save();
     }
 
     // Loads its data (fresh when no file) on Awake or first use; saves it on Save() and on application quit.
@@ -63,7 +62,7 @@ namespace Assets.Plugins.RichUnity.Save
             _ = Data;
         }
 
-        public override void Save()
+        public void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Data, Options));

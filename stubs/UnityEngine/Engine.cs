@@ -17,7 +17,7 @@ namespace UnityEngine
         internal static void Reset() { timeScale = 1; deltaTime = unscaledDeltaTime = time = unscaledTime = 0; }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -28,7 +28,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int b) => b == 0 && down;
         public static bool GetMouseButtonUp(int b) => b == 0 && up;
         public static bool GetKeyDown(KeyCode k) => keys.Contains(k);
-        public static bool GetKey(KeyCode k) => keys.Contains(k);
 
         // Host: moves the pointer and sets the left button; a press or release is seen for one frame.
         public static void SetMouse(Vector3 position, bool pressed)
@@ -52,12 +51,9 @@ namespace UnityEngine
     {
         public static bool Quiet;
         public static void Log(object m) { if (!Quiet) Console.WriteLine(m); }
-        public static void LogWarning(object m) => Log(m);
-        public static void LogError(object m) => Log(m);
-        public static void LogException(Exception e) => Log(e);
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -83,7 +79,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public static Camera main => Host.All<Camera>().FirstOrDefault(c => c.isActiveAndEnabled && c.CompareTag("MainCamera"));
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public Color backgroundColor;
         public float aspect => (float)Screen.width / Screen.height;
@@ -103,8 +98,8 @@ namespace UnityEngine
         }
     }
 
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    public enum RigidbodyInterpolation2D { None, Interpolate, Extrapolate }
+    public enum RigidbodyType2D { Dynamic, Kinematic }
+    public enum RigidbodyInterpolation2D { Interpolate }
 
     public class Rigidbody2D : Component
     {
@@ -113,7 +108,6 @@ namespace UnityEngine
         public RigidbodyType2D bodyType;
         public RigidbodyInterpolation2D interpolation;
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
     }
 
     public class Joint2D : Behaviour { }
@@ -128,15 +122,13 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
-    public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one, offset; }
+    public class BoxCollider2D : Collider2D { }
 
     public class Sprite : Object
     {
         public Bounds bounds;
         public Sprite() { name = "Sprite"; }
-        public Sprite(string name, Bounds bounds) { this.name = name; this.bounds = bounds; }
     }
 
     public class Renderer : Behaviour
@@ -156,20 +148,17 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
+        public bool flipX;
     }
 
     public class ParticleSystem : Component
     {
         public struct MinMaxCurve
         {
-            public float constantMin, constantMax;
-            public MinMaxCurve(float c) { constantMin = constantMax = c; }
-            public float constant { get => constantMax; set => constantMin = constantMax = value; }
+            public float constantMax;
         }
         public class EmissionModule
         {
-            public bool enabled = true;
             public MinMaxCurve rateOverTime;
         }
         readonly EmissionModule module = new EmissionModule();
@@ -181,28 +170,20 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public readonly Dictionary<string, object> Parameters = new Dictionary<string, object>();
         public readonly List<string> Triggers = new List<string>();
         public void SetTrigger(string n) => Triggers.Add(n);
-        public void SetBool(string n, bool v) => Parameters[n] = v;
-        public void SetFloat(string n, float v) => Parameters[n] = v;
     }
 
     public class AudioClip : Object
     {
-        public float length;
         public AudioClip() { name = "AudioClip"; }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f;
-        public bool loop, mute;
         public bool isPlaying { get; private set; }
         public readonly List<AudioClip> Played = new List<AudioClip>();
         public void Play() { isPlaying = true; Played.Add(clip); }
-        public void PlayOneShot(AudioClip c) => Played.Add(c);
-        public void Stop() => isPlaying = false;
     }
 }
