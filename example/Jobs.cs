@@ -43,9 +43,9 @@ public static class Jobs
     public static GameObject Named(string name) => Host.Objects.First(g => g.name == name && g.activeInHierarchy);
 
     public static Pony Pony => PoniesManager.Instance.Ponies[0];
-    static Collider2D PonyHitbox => Pony.transform.Find("Hitbox").GetComponent<Collider2D>();
+    public static Collider2D PonyHitbox => Pony.transform.Find("Hitbox").GetComponent<Collider2D>();
     public static int Count(string name) => Inventory.Instance.InventoryData.ObjectsDict.TryGetValue(name, out var o) ? o.Count : 0;
-    static Vector3 OnScreen(Vector3 world) => Camera.main.WorldToScreenPoint(world);
+    public static Vector3 OnScreen(Vector3 world) => Camera.main.WorldToScreenPoint(world);
 
     // Puts an item from the catalogue into the room, as taking it out of the inventory does.
     public static PlayItem Spawn(string name, Vector3 position)

@@ -49,7 +49,7 @@ public class JobTests : IDisposable
     {
         var apple = (Food)Jobs.Spawn("Apple", Vector3.zero);
         Jobs.GiveToPony(apple);
-        apple.gameObject.SendMessage("OnTriggerExit2D", Jobs.Pony.transform.Find("Hitbox").GetComponent<Collider2D>());
+        apple.gameObject.SendMessage("OnTriggerExit2D", Jobs.PonyHitbox);
         Jobs.Drag(apple.GetComponent<Assets.Scripts.Dragging.DraggableItem>(), new Vector3(500, 780));
         Jobs.Release();
         Assert.True(apple != null);
@@ -84,7 +84,7 @@ public class JobTests : IDisposable
     {
         var ball = Jobs.Spawn("Ball", new Vector3(-8, -3, 0));
         var bin = Jobs.Named("Bin");
-        Jobs.Drag(ball.GetComponent<DraggableItem>(), Camera.main.WorldToScreenPoint(bin.transform.position));
+        Jobs.Drag(ball.GetComponent<DraggableItem>(), Jobs.OnScreen(bin.transform.position));
         ball.gameObject.SendMessage("OnTriggerEnter2D", bin.GetComponent<Collider2D>());
         Jobs.Release();
         Assert.True(ball == null);
@@ -121,8 +121,8 @@ public class JobTests : IDisposable
     {
         Jobs.Pony.ponyData.Health.CurrentValue = 3;
         var syringe = Jobs.Spawn("Syringe", Jobs.Pony.Position + new Vector3(3, 0, 0));
-        Jobs.Drag(syringe.GetComponent<DraggableItem>(), Camera.main.WorldToScreenPoint(Jobs.Pony.body.Head.position));
-        syringe.gameObject.SendMessage("OnTriggerEnter2D", Jobs.Pony.transform.Find("Hitbox").GetComponent<Collider2D>());
+        Jobs.Drag(syringe.GetComponent<DraggableItem>(), Jobs.OnScreen(Jobs.Pony.body.Head.position));
+        syringe.gameObject.SendMessage("OnTriggerEnter2D", Jobs.PonyHitbox);
         Game.Run(2.5f);
         Assert.Equal(5, Jobs.Pony.ponyData.Health.CurrentValue);
         Assert.True(syringe == null);
@@ -136,7 +136,7 @@ public class JobTests : IDisposable
         Assert.True(shower.WaterSource.WaterOn && shower.Collider.enabled);
         foreach (Transform bubble in Jobs.Pony.BubbleContainer.transform) bubble.gameObject.SetActive(true);
         Jobs.Pony.ponyData.Hygiene.CurrentValue = 2;
-        shower.Collider.gameObject.SendMessage("OnTriggerStay2D", Jobs.Pony.transform.Find("Hitbox").GetComponent<Collider2D>());
+        shower.Collider.gameObject.SendMessage("OnTriggerStay2D", Jobs.PonyHitbox);
         Game.Run(18);
         Assert.True(Jobs.Pony.ponyData.Hygiene.CurrentValue > 2);
         Assert.False(Jobs.Pony.BubbleContainer.IsSoaped);
