@@ -1,5 +1,6 @@
 // One test a job, each on fresh saved data, played as the example plays it.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Assets.Plugins.RichUnity.Save;
@@ -153,6 +154,7 @@ public class JobTests : IDisposable
         FurnitureManager.Instance.Remove(movable);
         Object.Destroy(sofa.gameObject);
         MasterOfCoin.Instance.CoinValue.AddValue(7);
+        DataSaveManager.Instance.GetData<PPNGameData>().FurnitureData.FurniturePiecesDict[Game.Home].Insert(0, new FurnitureData.FurniturePieceData { Name = "" });
         Game.Restart();
         Assert.Equal(new[] { "Lamp(Clone)" }, FurnitureManager.Instance.GetComponentsInChildren<FurniturePiece>().Select(p => p.name));
         Assert.Equal(1, Jobs.Count("Sofa"));
@@ -163,8 +165,12 @@ public class JobTests : IDisposable
     public void PlayItemsStayInPlaceAcrossARestartAndAnotherScene()
     {
         Jobs.Spawn("Ball", new Vector3(2, 1, 0));
+        DataSaveManager.Instance.GetData<PPNGameData>().PlayItemsData.PlayItemsDict[Game.Home].Insert(0, new PlayItemsData.PlayItemData { Name = "Gone" });
         Game.Restart();
+        PlayItemsManager.Instance.SceneNames.Add(Game.Jumping);
         SceneManager.LoadScene(Game.Jumping);
+        Host.Step(0.02f);
+        Assert.Empty(PlayItemsManager.Instance.GetComponentsInChildren<PlayItem>());
         SceneManager.LoadScene(Game.Home);
         Host.Step(0.02f);
         var ball = PlayItemsManager.Instance.GetComponentsInChildren<PlayItem>().Single(i => i.name.StartsWith("Ball"));
@@ -252,6 +258,12 @@ public class JobTests : IDisposable
         var loot = box.OpenLootBox(new Assets.Scripts.Loot.LootBoxes.WinterLootBox());
         Assert.True(loot.Item != null || loot.Amount >= 100);
         Assert.Equal("03:00:01", box.LootBoxRemainingTimeHHMMSS);
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Game.Restart();
+        CultureInfo.CurrentCulture = culture;
+        box = LootBoxManager.Instance;
+        Assert.True(box.Initialized);
         Application.internetReachability = NetworkReachability.NotReachable;
         box.gameObject.SendMessage("OnApplicationPause", false);
         Assert.False(box.LootBoxCanBeOpened);
@@ -289,6 +301,10 @@ public class JobTests : IDisposable
     public void ZoomStopsAtItsLimitsAndDistanceZoomGoesToTheNearestRoom()
     {
         var zoomer = CameraZoomer.Instance;
+        zoomer.SetZoom(2);
+        zoomer.ZoomDownButton.Click();
+        Assert.Equal(1, zoomer.ZoomIndex);
+        zoomer.SetZoom(0);
         for (int i = 0; i < 3; i++) zoomer.ZoomUpButton.Click();
         Assert.Equal(2, zoomer.ZoomIndex);
         zoomer.ZoomDownButton.Click();

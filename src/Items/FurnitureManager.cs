@@ -147,11 +147,15 @@ namespace Assets.Scripts.Items
 					List<FurnitureData.FurniturePieceData> furniturePieceDatas = furnitureData.FurniturePiecesDict[roomName];
 					foreach (var furniturePieceData in furniturePieceDatas)
 					{
-						// Find returns null when no prefab has the saved name.
-						FurniturePiece furniturePieceOnScene = Instantiate(FurniturePieces.Find((piece) =>
+						// Find returns null when no prefab has the saved name; that record is skipped
+						// and kept.
+						FurniturePiece prefab = FurniturePieces.Find((piece) =>
 						{
 							return piece.name.Equals(furniturePieceData.Name);
-						}), transform);
+						});
+						if (prefab == null)
+							continue;
+						FurniturePiece furniturePieceOnScene = Instantiate(prefab, transform);
 
 						MovableObject movableObject = furniturePieceOnScene.GetComponentInChildren<MovableObject>();
 						// Local position, matching what AddFurniturePiece stored.

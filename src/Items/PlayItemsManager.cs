@@ -1,7 +1,7 @@
 /*
  * Keeps one persistent manager that saves and restores the play items of each scene. Awake loads
- * the item prefabs and destroys later copies. On each scene load, Init either rebuilds the room's
- * saved items under this manager or gives the room an empty list. AddPlayItem and Remove then edit
+ * the item prefabs and destroys later copies. On each scene load, Init clears the last room's items,
+ * then either rebuilds the room's saved items under this manager or gives the room an empty list. AddPlayItem and Remove then edit
  * that list. Restored items share their record objects with it, so their position updates land
  * straight in the save data.
  */
@@ -79,23 +79,27 @@ namespace Assets.Scripts.Items
                 string roomName = SceneManager.GetActiveScene().name;
                 PlayItem[] currentPieces = GetComponentsInChildren<PlayItem>();
 
-                // A saved room replaces the play items that are children now; Destroy takes effect
-                // at frame end.
+                // The play items that are children now belong to the room left behind; Destroy
+                // takes effect at frame end.
+                foreach (var item in currentPieces)
+                {
+                    Destroy(item.gameObject);
+                }
+
                 if (playItemsData.PlayItemsDict.ContainsKey(roomName))
                 {
-                    foreach (var item in currentPieces)
-                    {
-                        Destroy(item.gameObject);
-                    }
-
                     List<PlayItemsData.PlayItemData> playItemDatas = playItemsData.PlayItemsDict[roomName];
                     foreach (var playItemData in playItemDatas)
                     {
-                        // Find returns null when no prefab carries the saved name.
-                        ItemDescription itemDescription = Instantiate(ItemDescriptions.Find((piece) =>
+                        // Find returns null when no prefab carries the saved name; that record is
+                        // skipped and kept.
+                        ItemDescription prefab = ItemDescriptions.Find((piece) =>
                         {
                             return piece.name.Equals(playItemData.Name);
-                        }), transform);
+                        });
+                        if (prefab == null)
+                            continue;
+                        ItemDescription itemDescription = Instantiate(prefab, transform);
 
                         PlayItem playItem = itemDescription.GetComponentInChildren<PlayItem>();
                         // Setting Data runs OnDataSet, which moves the new object to the saved

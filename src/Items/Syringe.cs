@@ -100,7 +100,7 @@ namespace Assets.Scripts.Items
 
                 if (percent > 2.0f)
                 {
-                    if (GrabPointer.Instance != null && GrabPointer.Instance.DraggableObject != null)
+                    if (GrabPointer.Instance != null && GrabPointer.Instance.DraggableObject != null && GrabPointer.Instance.DraggableObject.gameObject == this.gameObject)
                     {
                         GrabPointer.Instance.DraggableObject.End();
                     }

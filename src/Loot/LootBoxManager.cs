@@ -6,6 +6,7 @@
  * Resuming the app re-syncs from network time.
  */
 using System;
+using System.Globalization;
 using Assets.Plugins.RichUnity.Save;
 using Assets.Scripts.DailyGift;
 using Assets.Scripts.Loot.LootBoxes;
@@ -114,11 +115,11 @@ namespace Assets.Scripts.Loot
                     if (stableData.LootBoxReceivedDateTime == null)
                     {
                         lootBoxTime = LootBoxFullTime;
-                        stableData.LootBoxReceivedDateTime = currentDateTime.AddSeconds(-lootBoxTime).ToString();
+                        stableData.LootBoxReceivedDateTime = currentDateTime.AddSeconds(-lootBoxTime).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        DateTime leftDateTime = DateTime.Parse(stableData.LootBoxReceivedDateTime);
+                        DateTime leftDateTime = DateTime.Parse(stableData.LootBoxReceivedDateTime, CultureInfo.InvariantCulture);
 
                         Debug.Log("Received Current Time: " + currentDateTime);
                         Debug.Log("Received Init Time: " + leftDateTime);
@@ -129,11 +130,12 @@ namespace Assets.Scripts.Loot
 
                     Debug.Log("Loaded Loot Box Time: " + RealLootBoxTime);
                     // Reached only if fetching and parsing succeeded; an exception leaves
-                    // Initialized false.
+                    // Initialized false and is logged.
                     Initialized = true;
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    Debug.Log(e);
                 }
             }
         }
@@ -210,16 +212,16 @@ namespace Assets.Scripts.Loot
             {
                 DateTime currentDateTime = NetworkDateTime.GetNistDateTime();
                 Debug.Log("Received Date Time: " + currentDateTime);
-                stableData.LootBoxReceivedDateTime = currentDateTime.ToString();
+                stableData.LootBoxReceivedDateTime = currentDateTime.ToString(CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
                 // When network time fails, the previous timestamp T is advanced by the whole
                 // seconds counted since it; for example, 10850.2 gives T + 10851 seconds.
-                DateTime oldDateTime = DateTime.Parse(stableData.LootBoxReceivedDateTime);
+                DateTime oldDateTime = DateTime.Parse(stableData.LootBoxReceivedDateTime, CultureInfo.InvariantCulture);
                 DateTime newDateTime = oldDateTime.AddSeconds(Mathf.CeilToInt(lootBoxTime));
                 Debug.Log("LootBoxTime: " + lootBoxTime);
-                stableData.LootBoxReceivedDateTime = newDateTime.ToString();
+                stableData.LootBoxReceivedDateTime = newDateTime.ToString(CultureInfo.InvariantCulture);
                 Debug.Log("Received Old Time: " + oldDateTime);
                 Debug.Log("Received New Time: " + newDateTime);
             }

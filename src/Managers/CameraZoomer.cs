@@ -293,12 +293,13 @@ namespace Assets.Scripts.Managers
 
         private void UpdateButtons()
         {
-            // The top step disables zoom-up; it is checked first, so with ZoomNumber 0 this branch
-            // wins.
+            // The top step disables zoom-up and reinstalls the normal zoom-down action; it is
+            // checked first, so with ZoomNumber 0 this branch wins.
             if (ZoomIndex >= ZoomNumber)
             {
                 ZoomUpButton.interactable = false;
                 ZoomDownButton.interactable = true;
+                SetZoomDownAction();
             }
             else if (ZoomIndex <= 0)
             {
@@ -320,8 +321,8 @@ namespace Assets.Scripts.Managers
             {
                 ZoomUpButton.interactable = true;
                 ZoomDownButton.interactable = true;
-                // Between steps the normal zoom-down action is reinstalled, replacing a distance
-                // action set at step 0.
+                // Between steps the normal zoom-down action is reinstalled too, replacing a
+                // distance action set at step 0.
                 SetZoomDownAction();
             }
         }

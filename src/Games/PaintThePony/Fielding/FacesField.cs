@@ -83,9 +83,9 @@ namespace Assets.Scripts.Games.PaintThePony.Fielding
 
         public FaceColorPack ApplyColorPack(PaintingFace paintingFace, bool useFirstColor)
         {
-            // The flag becomes the cell value, and ColorPackByMapValue maps true to
-            // SecondColorPack.
-            facesMap[paintingFace.RowIndex, paintingFace.ColumnIndex] = useFirstColor;
+            // ColorPackByMapValue maps false to FirstColorPack, so the cell takes the flag's
+            // opposite.
+            facesMap[paintingFace.RowIndex, paintingFace.ColumnIndex] = !useFirstColor;
             return ApplyColor(paintingFace);
         }
 
