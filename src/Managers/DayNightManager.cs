@@ -1,7 +1,8 @@
 /*
  * Runs a repeating 1200-second day/night cycle whose clock lives in saved game data, so it carries
  * across sessions. Update advances and wraps the clock, and CheckTime switches state when the
- * clock crosses the day threshold; entering day calls ApplyDay and entering night ApplyNight. The Apply methods either toggle a
+ * clock crosses the day threshold; entering day calls ApplyDay and entering night ApplyNight.
+ * The Apply methods either toggle a
  * sky object and house windows or, with no sky assigned, recolor the background of the main
  * camera's FilteredCamera child. They enable color-correction filters for night and disable them
  * for day.
@@ -21,7 +22,8 @@ namespace Assets.Scripts.Managers
         private PPNGameData gameData;
         public float DayTime { get { return gameData.DayTime; } set { gameData.DayTime = value; } }
         /// <summary>
-        /// Start sets it to the opposite of the saved day time's phase, so its first CheckTime applies the saved phase's visuals.
+        /// Start sets it to the opposite of the saved day time's phase, so its first CheckTime
+        /// applies the saved phase's visuals.
         /// </summary>
         private bool IsDay;
 
