@@ -1,5 +1,5 @@
 /*
- * When the base Potion applies its effect, passes the pony's Satiety value and 10 to SetProperty.
+ * When the base Potion applies its effect, sets the pony's Satiety to Pony.MaxValue.
  */
 using Assets.Plugins.RichUnity.Audio;
 using Assets.Plugins.RichUnity.Timers;
@@ -14,7 +14,7 @@ namespace Assets.Scripts.Items.Potions
     {
         public override void PotionEffect()
         {
-            pony.SetProperty(pony.ponyData.Satiety, 10);
+            pony.SetProperty(pony.ponyData.Satiety, Pony.MaxValue);
         }
     }
 }
