@@ -128,10 +128,9 @@ namespace Assets.Scripts.Items
 			PPNGameData ppnGameData = DataSaveManager.Instance.GetData<PPNGameData>();
 			if (ppnGameData != null)
 			{
-				furnitureData = DataSaveManager.Instance.GetData<PPNGameData>().FurnitureData;
+				furnitureData = ppnGameData.FurnitureData;
 
-				string roomName;
-				roomName = SceneManager.GetActiveScene().name;
+				string roomName = SceneManager.GetActiveScene().name;
 				FurniturePiece[] currentPieces = GetComponentsInChildren<FurniturePiece>();
 
 				// A saved room wins: pieces present now are destroyed (Destroy waits until frame
@@ -166,7 +165,7 @@ namespace Assets.Scripts.Items
 						movableObject.FurniturePieceData = furniturePieceData;
 					}
 				}
-				//если RoomFurnitureData нету, а мебель есть
+				// no saved furniture for this room, but the scene has pieces
 				else if (currentPieces.Length > 0)
 				{
 					List<FurnitureData.FurniturePieceData> furniturePieceDatas = new List<FurnitureData.FurniturePieceData>(currentPieces.Length);

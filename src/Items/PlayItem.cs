@@ -118,7 +118,7 @@ namespace Assets.Scripts.Items
                 {
                     soundSource.PlaySound();
                 }
-                PlayItemsManager.Instance.Remove(GetComponent<PlayItem>());
+                PlayItemsManager.Instance.Remove(this);
                 Destroy(gameObject);
             }
         }

@@ -75,7 +75,7 @@ namespace Assets.Scripts.Items
             PPNGameData ppnGameData = DataSaveManager.Instance.GetData<PPNGameData>();
             if (ppnGameData != null)
             {
-                playItemsData = DataSaveManager.Instance.GetData<PPNGameData>().PlayItemsData;
+                playItemsData = ppnGameData.PlayItemsData;
 
                 string roomName = SceneManager.GetActiveScene().name;
                 PlayItem[] currentPieces = GetComponentsInChildren<PlayItem>();
