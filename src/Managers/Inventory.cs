@@ -117,19 +117,17 @@ namespace Assets.Scripts.Managers
 
         public int AddObject(string name, InventoryData.InventoryObjectTypes type)
         {
-            var nameW = name;
-
             var dict = InventoryData.ObjectsDict;
 
             // The result is the count after adding: a first add returns 1, a third copy returns 3.
             int count = 1;
 
-            if (dict.ContainsKey(nameW))
+            if (dict.ContainsKey(name))
             {
-                var invObjData = dict[nameW];
+                var invObjData = dict[name];
                 invObjData.Count++;
                 count = invObjData.Count;
-                Debug.Log(nameW);
+                Debug.Log(name);
             }
             else
             {
@@ -139,7 +137,7 @@ namespace Assets.Scripts.Managers
                     Type = type
                 };
 
-                dict.Add(nameW, invObjData);
+                dict.Add(name, invObjData);
             }
 
             if (ValueChangedLerper != null)
@@ -153,20 +151,20 @@ namespace Assets.Scripts.Managers
         /// <summary>
         /// Popups still waiting to play.
         /// </summary>
-        int updates;
+        int pendingPlusOnes;
 
         public void ShowPlusOne()
         {
-            updates++;
+            pendingPlusOnes++;
         }
 
         public void Update()
         {
             // Plays one queued increase each time the label is inactive, so three quick adds show
             // three popups in turn.
-            if (updates>0 && ValueChangedLabel != null && !ValueChangedLabel.gameObject.activeSelf)
+            if (pendingPlusOnes>0 && ValueChangedLabel != null && !ValueChangedLabel.gameObject.activeSelf)
             {
-                updates--;
+                pendingPlusOnes--;
                 ValueChangedLerper.Increase();
             }
         }
