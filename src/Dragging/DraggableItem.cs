@@ -149,7 +149,7 @@ namespace Assets.Scripts.Dragging
 
         #endregion
 
-        #region privat_methods
+        #region private_methods
 
         private bool ItemInToInventoryArea()
         {

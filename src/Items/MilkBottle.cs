@@ -1,7 +1,7 @@
 /*
  * Lets the pet drink from a bottle in several timed sucks. StartSuck checks the pony's state,
  * freezes the bottle, blocks dragging and starts a looped one-second timer whose end calls Suck;
- * LateUpdate then holds the bottle at the mouth. Each Suck advances toughness and the sprite,
+ * LateUpdate then holds the bottle at the mouth. Each Suck advances suckCount and the sprite,
  * feeding the pony on the third. EndOfAnimation at that point calls StopSuck, which removes the
  * bottle from the saved play items and destroys it.
  */
@@ -25,7 +25,7 @@ namespace Assets.Scripts.Items
         /// Counts sucks so far: 0 when full, 3 when empty; it indexes Sprites, so Sprites needs at
         /// least four entries.
         /// </summary>
-        int toughness;
+        int suckCount;
 
         FoodDescription foodDescription;
         private Transform mouth;
@@ -35,7 +35,7 @@ namespace Assets.Scripts.Items
         protected override void Awake()
         {
             base.Awake();
-            toughness = 0;
+            suckCount = 0;
             animator = GetComponent<Animator>();
             spriteRenderer = GetComponent<SpriteRenderer>();
             foodDescription = GetComponent<FoodDescription>();
@@ -47,7 +47,7 @@ namespace Assets.Scripts.Items
             base.Start();
             soundSource = GetComponent<SoundSource>();
             // Shows the full-bottle sprite at index 0.
-            spriteRenderer.sprite = Sprites[toughness];
+            spriteRenderer.sprite = Sprites[suckCount];
             nextSuckTimer.TimeLimit = 1f;
             nextSuckTimer.EndedEvent.AddListener(Suck);
         }
@@ -88,8 +88,8 @@ namespace Assets.Scripts.Items
         public void StartSuck()
         {
             // Refused when the pony is not Normal, is already sucking something, or the bottle is
-            // empty (toughness 3).
-            if (pony != null && pony.ponyData.state == Ponies.PonyData.PonyState.Normal && !sucking && toughness < 3)
+            // empty (suckCount 3).
+            if (pony != null && pony.ponyData.state == Ponies.PonyData.PonyState.Normal && !sucking && suckCount < 3)
             {
                 if (pony.Sucking)
                 { return; }
@@ -115,14 +115,14 @@ namespace Assets.Scripts.Items
             soundSource.PlaySound();
             pony.DragEnabled = false;
             pony.SetMood(Mood.Good);
-            // Example: the third call takes toughness from 2 to 3, shows Sprites[3] and feeds the
+            // Example: the third call takes suckCount from 2 to 3, shows Sprites[3] and feeds the
             // pony with the FoodDescription value; later calls only replay sound and animation.
-            toughness++;
+            suckCount++;
 
-            if (toughness < 4)
+            if (suckCount < 4)
             {
-                spriteRenderer.sprite = Sprites[toughness];
-                if (toughness == 3)
+                spriteRenderer.sprite = Sprites[suckCount];
+                if (suckCount == 3)
                 {
                     pony.Feed(foodDescription.Value, false, false);
                 }
@@ -149,12 +149,12 @@ namespace Assets.Scripts.Items
         }
 
         /// <summary>
-        /// Animation-end callback; it ends sucking only once toughness has reached 3.
+        /// Animation-end callback; it ends sucking only once suckCount has reached 3.
         /// </summary>
         public void EndOfAnimation()
         {
             animator.enabled = false;
-            if (toughness == 3)
+            if (suckCount == 3)
             {
                 StopSuck();
             }

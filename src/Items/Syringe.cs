@@ -15,21 +15,21 @@ namespace Assets.Scripts.Items
 
         public float injSpeed;
 
-        private SpriteRenderer sr;
+        private SpriteRenderer spriteRenderer;
 
         private bool injected;
 
         private float percent = 0;
         /// <summary>
-        /// percent drives the sprite and the end, percent_1 the Health ticks; both grow by injSpeed
-        /// per second of contact.
+        /// percent drives the sprite and the end, healthPercent the Health ticks; both grow by
+        /// injSpeed per second of contact.
         /// </summary>
-        private float percent_1 = 0;
+        private float healthPercent = 0;
 
         protected override void Awake()
         {
             base.Awake();
-            sr = GetComponent<SpriteRenderer>();
+            spriteRenderer = GetComponent<SpriteRenderer>();
         }
 
         public override void Start()
@@ -44,16 +44,16 @@ namespace Assets.Scripts.Items
                 Pony pony = null;
                 // Linear scan over all ponies by head distance; an empty list returns null.
                 float distance = float.MaxValue;
-                var items = PoniesManager.Instance.Ponies;
+                var ponies = PoniesManager.Instance.Ponies;
 
-                for (int i = 0; i < items.Count; i++)
+                for (int i = 0; i < ponies.Count; i++)
                 {
-                    float d = (items[i].body.Head.transform.position - transform.position).magnitude;
+                    float d = (ponies[i].body.Head.transform.position - transform.position).magnitude;
 
                     if (d < distance)
                     {
                         distance = d;
-                        pony = items[i];
+                        pony = ponies[i];
                     }
                 }
 
@@ -86,14 +86,14 @@ namespace Assets.Scripts.Items
             if (injected)
             {
                 percent += injSpeed * Time.deltaTime;
-                percent_1 += injSpeed * Time.deltaTime;
+                healthPercent += injSpeed * Time.deltaTime;
 
-                if (percent_1 > 1f)
+                if (healthPercent > 1f)
                 {
                     // Resetting to 0 drops any overshoot, so one uninterrupted injection gives one
-                    // or two Health, depending on whether percent_1 passes 1 again before percent
-                    // passes 2.
-                    percent_1 = 0;
+                    // or two Health, depending on whether healthPercent passes 1 again before
+                    // percent passes 2.
+                    healthPercent = 0;
 
                     pony.AddProperty(pony.ponyData.Health, 1);
                 }
@@ -114,7 +114,7 @@ namespace Assets.Scripts.Items
                 }
                 // (int)percent is 0 during the first unit and 1 during the second; progress is
                 // kept across exits, so a later contact resumes it.
-                sr.sprite = sprites[(int)percent];
+                spriteRenderer.sprite = sprites[(int)percent];
             }
         }
 

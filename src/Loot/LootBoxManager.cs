@@ -119,13 +119,13 @@ namespace Assets.Scripts.Loot
                     }
                     else
                     {
-                        DateTime leftDateTime = DateTime.Parse(stableData.LootBoxReceivedDateTime, CultureInfo.InvariantCulture);
+                        DateTime receivedDateTime = DateTime.Parse(stableData.LootBoxReceivedDateTime, CultureInfo.InvariantCulture);
 
                         Debug.Log("Received Current Time: " + currentDateTime);
-                        Debug.Log("Received Init Time: " + leftDateTime);
+                        Debug.Log("Received Init Time: " + receivedDateTime);
                         // Seconds since the box was last opened; a saved time two hours back gives
                         // 7200.
-                        lootBoxTime = (float)(currentDateTime - leftDateTime).TotalSeconds;
+                        lootBoxTime = (float)(currentDateTime - receivedDateTime).TotalSeconds;
                     }
 
                     Debug.Log("Loaded Loot Box Time: " + RealLootBoxTime);

@@ -95,15 +95,15 @@ namespace Assets.Scripts.Managers
 
             ZoomDownButton.interactable = true;
 
-            SwipeCamera sc = Camera.main.GetComponent<SwipeCamera>();
+            SwipeCamera swipeCamera = Camera.main.GetComponent<SwipeCamera>();
 
-            sc.enabled = false;
+            swipeCamera.enabled = false;
 
             
             Vector3 pos = oldPosition;
             // Returns to the height and depth saved before distance zoom but keeps the x of the
             // room being viewed.
-            pos.x = sc.transform.position.x;
+            pos.x = swipeCamera.transform.position.x;
 
             OnStopZooming.AddListener(OnDistanceZoomedUp);
             ZoomUpButton.interactable = false;
@@ -122,11 +122,11 @@ namespace Assets.Scripts.Managers
             // Saved so DistanceZoomUp can return to this spot.
             oldPosition = smoothMover.TargetPosition;
 
-            SwipeCamera sc = Camera.main.GetComponent<SwipeCamera>();
+            SwipeCamera swipeCamera = Camera.main.GetComponent<SwipeCamera>();
 
             smoothPanningCamera.enabled = false;
 
-            sc.enabled = true;
+            swipeCamera.enabled = true;
 
             var roomsNumberL = Rooms.LeftRoomsNumber;
             var roomsNumberR = Rooms.RightRoomsNumber;
@@ -153,10 +153,10 @@ namespace Assets.Scripts.Managers
                 j++;
             }
 
-            sc.Positions = positions;
+            swipeCamera.Positions = positions;
 
-            sc.FindCurrentPositionIndex();
-            sc.MoveToCurrentPosition();
+            swipeCamera.FindCurrentPositionIndex();
+            swipeCamera.MoveToCurrentPosition();
 
             // The previous smoothing time and game state are kept so OnDistanceZoomedUp can
             // restore them.
@@ -278,14 +278,14 @@ namespace Assets.Scripts.Managers
             get
             {
                 // The move that undoes the current steps: ZoomIndex times -ZoomPositionOffset.
-                Vector3 tempZoomPositionOffset = Vector3.zero;
+                Vector3 resetZoomVector = Vector3.zero;
 
                 for (int i = 0; i < ZoomIndex; i++)
                 {
-                    tempZoomPositionOffset -= ZoomPositionOffset;
+                    resetZoomVector -= ZoomPositionOffset;
                 }
 
-                return tempZoomPositionOffset;
+                return resetZoomVector;
             }
         }
 

@@ -81,8 +81,8 @@ namespace Assets.Scripts.Managers
             }
             else
             {
-                var cameraC = Camera.main.transform.Find("FilteredCamera").GetComponent<Camera>();
-                cameraC.backgroundColor = NightColor;
+                var filteredCamera = Camera.main.transform.Find("FilteredCamera").GetComponent<Camera>();
+                filteredCamera.backgroundColor = NightColor;
             }
             
             var chromaticFilters = Camera.main.GetComponentsInChildren<ColorCorrectionCurves>();
@@ -104,8 +104,8 @@ namespace Assets.Scripts.Managers
             }
             else
             {
-                var cameraC = Camera.main.transform.Find("FilteredCamera").GetComponent<Camera>();
-                cameraC.backgroundColor = DayColor;
+                var filteredCamera = Camera.main.transform.Find("FilteredCamera").GetComponent<Camera>();
+                filteredCamera.backgroundColor = DayColor;
             }
             
             var chromaticFilters = Camera.main.GetComponentsInChildren<ColorCorrectionCurves>();

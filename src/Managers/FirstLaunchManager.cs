@@ -15,11 +15,11 @@ namespace Managers
 
         public void Start()
         {
-            var sd = DataSaveManager.Instance.GetData<StableData>();
-            if (!sd.FirstLaunchOccured)
+            var stableData = DataSaveManager.Instance.GetData<StableData>();
+            if (!stableData.FirstLaunchOccured)
             {
                 MasterOfCoin.Instance.RubyValue.AddValue(StartRubyValue);
-                sd.FirstLaunchOccured = true;
+                stableData.FirstLaunchOccured = true;
             }
         }
     }

@@ -59,8 +59,8 @@ namespace Assets.Scripts.Managers
         {
             // Example: 37 gives 37 / 32 + 1 = 2 and 37 % 32 = 5, returning "2_5".
             var first = number / 32 + 1;
-            var seconds = number % 32;
-            return first + "_" + seconds;
+            var second = number % 32;
+            return first + "_" + second;
         }
 
         private void OnDestroy()

@@ -113,9 +113,9 @@ namespace Assets.Scripts.Games.JumpingPony
                 Player.JumpPerformer.Jump(playerPosition, PlayerJumpHeight, PlayerJumpTime, true);
 
                 // Only the y of the camera's upper limit moves, to the landing height.
-                var down = CameraScript.UpperPositionLimit;
-                down.y = playerPosition.y;
-                CameraScript.UpperPositionLimit = down;
+                var upperLimit = CameraScript.UpperPositionLimit;
+                upperLimit.y = playerPosition.y;
+                CameraScript.UpperPositionLimit = upperLimit;
 
 
                 Player.FacingRight = platformRight;

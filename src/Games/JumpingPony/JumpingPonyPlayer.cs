@@ -22,9 +22,9 @@ namespace Assets.Scripts.Games.JumpingPony
                 // left.
                 if ((value && !FacingRight) || (!value && FacingRight))
                 {
-                    var sc = transform.localScale;
-                    sc.x = -sc.x;
-                    transform.localScale = sc;
+                    var scale = transform.localScale;
+                    scale.x = -scale.x;
+                    transform.localScale = scale;
                 }
             }
         }

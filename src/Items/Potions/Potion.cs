@@ -23,10 +23,10 @@ namespace Assets.Scripts.Items.Potions
         bool sucking;
         public Sprite[] Sprites;
         /// <summary>
-        /// Counts sucks so far; Start shows Sprites[0] and Suck indexes Sprites[toughness - 1], so
+        /// Counts sucks so far; Start shows Sprites[0] and Suck indexes Sprites[suckCount - 1], so
         /// two sprites cover every step shown.
         /// </summary>
-        int toughness;
+        int suckCount;
 
         private PotionDescription potionDescription;
         private Transform mouth;
@@ -36,7 +36,7 @@ namespace Assets.Scripts.Items.Potions
         protected override void Awake()
         {
             base.Awake();
-            toughness = 0;
+            suckCount = 0;
             animator = GetComponent<Animator>();
             spriteRenderer = GetComponent<SpriteRenderer>();
             potionDescription = GetComponent<PotionDescription>();
@@ -47,7 +47,7 @@ namespace Assets.Scripts.Items.Potions
         {
             base.Start();
             soundSource = GetComponent<SoundSource>();
-            spriteRenderer.sprite = Sprites[toughness];
+            spriteRenderer.sprite = Sprites[suckCount];
             nextSuckTimer.TimeLimit = 1f;
             nextSuckTimer.EndedEvent.AddListener(Suck);
         }
@@ -88,8 +88,8 @@ namespace Assets.Scripts.Items.Potions
         public void StartSuck()
         {
             // Refused unless the pony is Normal and not already sucking, and the potion is not
-            // used up (toughness 3).
-            if (pony != null && pony.ponyData.state == Ponies.PonyData.PonyState.Normal && !sucking && toughness < 3)
+            // used up (suckCount 3).
+            if (pony != null && pony.ponyData.state == Ponies.PonyData.PonyState.Normal && !sucking && suckCount < 3)
             {
                 if (pony.Sucking)
                 { return; }
@@ -115,15 +115,15 @@ namespace Assets.Scripts.Items.Potions
             soundSource.PlaySound();
             pony.DragEnabled = false;
             pony.SetMood(Mood.Good);
-            // Trace: the first call sets toughness 1 and Sprites[0]; the second sets 2, shows
+            // Trace: the first call sets suckCount 1 and Sprites[0]; the second sets 2, shows
             // Sprites[1] and applies PotionEffect; the third sets 3 and changes no sprite, after
             // which EndOfAnimation calls StopSuck.
-            toughness++;
+            suckCount++;
 
-            if (toughness < 3)
+            if (suckCount < 3)
             {
-                spriteRenderer.sprite = Sprites[toughness - 1];
-                if (toughness == 2)
+                spriteRenderer.sprite = Sprites[suckCount - 1];
+                if (suckCount == 2)
                 {
                     PotionEffect();
                    
@@ -157,12 +157,12 @@ namespace Assets.Scripts.Items.Potions
         }
 
         /// <summary>
-        /// Animation-end callback; it ends sucking only once toughness has reached 3.
+        /// Animation-end callback; it ends sucking only once suckCount has reached 3.
         /// </summary>
         public void EndOfAnimation()
         {
             animator.enabled = false;
-            if (toughness == 3)
+            if (suckCount == 3)
             {
                 StopSuck();
             }

@@ -63,7 +63,7 @@ namespace Assets.Scripts.Games.PaintThePony.Fielding
             }
         }
 
-        private bool IsFullfilled()
+        private bool IsFulfilled()
         {
             var first = facesMap[0, 0];
             // Flattens the map and compares every cell with the top-left one; in a 2 by 2 map, all
@@ -99,7 +99,7 @@ namespace Assets.Scripts.Games.PaintThePony.Fielding
             splash.transform.position = paintingFace.transform.position;
 
             // Recoloring and the splash happen first, so listeners see the final face colors.
-            if(IsFullfilled())
+            if(IsFulfilled())
             {
                 OnFulfilled.Invoke();
             }
