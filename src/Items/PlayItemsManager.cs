@@ -1,10 +1,9 @@
 /*
  * Keeps one persistent manager that saves and restores the play items of each scene. Awake loads
  * the item prefabs and destroys later copies. On each scene load, Init clears the last room's
- * items, then either rebuilds the room's
- * saved items under this manager or gives the room an empty list. AddPlayItem and Remove then edit
- * that list. Restored items share their record objects with it, so their position updates land
- * straight in the save data.
+ * items, then either rebuilds the room's saved items under this manager or gives the room an empty
+ * list. AddPlayItem and Remove then edit that list. Restored items share their record objects
+ * with it, so their position updates land straight in the save data.
  */
 using System.Collections.Generic;
 using Assets.Plugins.RichUnity.Save;

@@ -2,10 +2,9 @@
  * Runs a repeating 1200-second day/night cycle whose clock lives in saved game data, so it carries
  * across sessions. Update advances and wraps the clock, and CheckTime switches state when the
  * clock crosses the day threshold; entering day calls ApplyDay and entering night ApplyNight.
- * The Apply methods either toggle a
- * sky object and house windows or, with no sky assigned, recolor the background of the main
- * camera's FilteredCamera child. They enable color-correction filters for night and disable them
- * for day.
+ * The Apply methods either toggle a sky object and house windows or, with no sky assigned,
+ * recolor the background of the main camera's FilteredCamera child. They enable color-correction
+ * filters for night and disable them for day.
  */
 using Assets.Plugins.RichUnity.Save;
 using Assets.Scripts.Save.Data;
